@@ -259,18 +259,9 @@ public partial class RMScript : RandomMap
 			// Place Grouping
 			if (!string.IsNullOrEmpty(strCampGrouping))
 			{
-				Grouping collisionGrouping = new Grouping("BA_CAMP_" + m_CustomCampIndex, strCampGrouping);
-				collisionGrouping.SetGroupingPlaceOffMapOK(true);
-				collisionGrouping.SetMinDistance(0.0f);
-				collisionGrouping.SetMaxDistance(0.0f);
-				if (bRotate)
-				{
-					collisionGrouping.SetRotationType(GroupingRotationType.GroupingRotationTypeLookAtCenter);
-					collisionGrouping.SetRotateUnitOrientations(true);
-				}
 				// Offsets are in meters and added before conversion to map fractions; min and max
 				// distance of zero pin the grouping to that exact point.
-				collisionGrouping.PlaceAtLoc(playerID, XMetersToFraction(locX + offsetX), ZMetersToFraction(locZ + offsetZ), 1);
+				UtilsAH_AddGrouping(playerID, strCampGrouping, locX + offsetX, locZ + offsetZ, "BA_CAMP_", m_CustomCampIndex, bRotate);
 			}
 
 			// General camp forming data:
@@ -570,8 +561,8 @@ public partial class RMScript : RandomMap
 	readonly int _gtLevelsPerTier = 5;
 	readonly int _gtMaxPlayerLevel = 40;
 	/// <summary>
-	/// Per-tier tables: with _gtLevelsPerTier 5 and _gtMaxPlayerLevel 40 there are eight tiers, but
-	/// the arrays hold only five entries.
+	/// Per-tier tables: with _gtLevelsPerTier 5 and _gtMaxPlayerLevel 40 there are eight tiers; the
+	/// arrays hold five entries, and the tiers past them take the last entry.
 	/// </summary>
 	readonly float[] _gtNuggetHp = new float[] { 150.0f, 180.0f, 225.0f, 450.0f, 700.0f };
 	readonly float[] _gtNuggetMeleeDps = new float[] { 0.18f, 0.18f, 0.27f, 0.55f, 0.7f };
