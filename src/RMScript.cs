@@ -204,16 +204,16 @@ public partial class RMScript : RandomMap
 		// Arguments are start delay, spawn interval, target, class, area, no grouping, zero
 		// offsets and distances, no rotation, then the watched player and the population it must
 		// exceed.
-		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnit, deployUnit1, 126.0f, 19.0f, targetLocation1, customCampClass, m_AreaA, null, 0, 0, 0, 0, false, 1, 5);
-		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnit, deployUnit1, 121.0f, 19.0f, targetLocation1, customCampClass, m_AreaB, null, 0, 0, 0, 0, false, 1, 20);
+		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnit, deployUnit1, 126.0f, 19.0f, targetLocation1, customCampClass, m_AreaA, null, 0, 0, 0, 0, false, m_HumanPlayerID, 5);
+		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnit, deployUnit1, 121.0f, 19.0f, targetLocation1, customCampClass, m_AreaB, null, 0, 0, 0, 0, false, m_HumanPlayerID, 20);
 		// Each camp waits for a higher player-1 population, so later camps join in as the player's
 		// base grows: 5, 15, 20, 40, 50, 60, 70.
-		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnitCavalry, deployUnitFinalCav, 332.0f, 50.0f, targetLocation1, customCampClass, m_AreaC, null, 0.0f, 0.0f, 0.0f, 0.0f, false, 1, 50);
-		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnitArcher, deployUnit2Archer, 232.0f, 22.0f, targetLocation1, customCampClass, m_AreaD, null, 0.0f, 0.0f, 0.0f, 0.0f, false, 1, 15);
+		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnitCavalry, deployUnitFinalCav, 332.0f, 50.0f, targetLocation1, customCampClass, m_AreaC, null, 0.0f, 0.0f, 0.0f, 0.0f, false, m_HumanPlayerID, 50);
+		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnitArcher, deployUnit2Archer, 232.0f, 22.0f, targetLocation1, customCampClass, m_AreaD, null, 0.0f, 0.0f, 0.0f, 0.0f, false, m_HumanPlayerID, 15);
         
-		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnit, deployUnit1, 463.0f, 29.0f, targetLocation1, customCampClass, m_Player2, null, 0, 0, 0, 0, false, 1, 40);
-		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, spawnerFactoryUnit, deployUnit_Final, 442.0f, 41.0f, targetLocation1, customCampClass, m_Player3, null, 0, 0, 0, 0, false, 1, 60);
-		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, spawnerFactoryUnit, deployUnit_Final, 483.0f, 41.0f, targetLocation1, customCampClass, m_Player4, null, 0, 0, 0, 0, false, 1, 70);
+		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, factoryUnit, deployUnit1, 463.0f, 29.0f, targetLocation1, customCampClass, m_Player2, null, 0, 0, 0, 0, false, m_HumanPlayerID, 40);
+		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, spawnerFactoryUnit, deployUnit_Final, 442.0f, 41.0f, targetLocation1, customCampClass, m_Player3, null, 0, 0, 0, 0, false, m_HumanPlayerID, 60);
+		Custom_MakeEnemyCamp(m_NoAI_EnemyPlayerID, spawnerFactoryUnit, deployUnit_Final, 483.0f, 41.0f, targetLocation1, customCampClass, m_Player4, null, 0, 0, 0, 0, false, m_HumanPlayerID, 70);
     }
 
     /// <summary>
@@ -293,9 +293,8 @@ public partial class RMScript : RandomMap
 			TriggerCondition_ArmyDistanceToPoint(playerID, armySpawn, locString, "<", 10.0f);
 			TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, locString, 1, "true");
 
-			// The enemy stops deploying once its own population reaches 180, the same cap as
-			// m_MaxPopAllowed.
-			TriggerCondition_PlayerPopulation(playerID, "<", 180);
+			// The enemy stops deploying once its own population reaches m_MaxPopAllowed.
+			TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 			// Gate on another player's population: with playerIDPop 1 and nPopAmount 20, this camp
 			// deploys only while player 1 has more than 20 population.
 			TriggerCondition_PlayerPopulation(playerIDPop, ">", nPopAmount);
@@ -409,7 +408,7 @@ public partial class RMScript : RandomMap
 			TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
 		}
 
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		// Every camp made here stops spawning once the quest variable ATTACK_COMPLETE is no longer
 		// 0.
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
@@ -536,7 +535,7 @@ public partial class RMScript : RandomMap
 			TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
 		}
 
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 		TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, locString, 1, deployFlag);
 
