@@ -144,7 +144,7 @@ public partial class RMScript : RandomMap
 #endregion
 
 
-    void PostInitSetup(Class cSpawnerClass, ExternalObjectSet objSet)
+    void PostInitSetup(Class questTargetsClass, ExternalObjectSet objSet)
     {
         // ---------------------------------------------------------------
         // Tech Upgrades
@@ -235,14 +235,14 @@ public partial class RMScript : RandomMap
 
 			if (nEdgeDist > 0)
 			{
-				Constraint classEdgeConstraint = new EdgeDistanceConstraint("BA_EDGE_" + m_CustomCampIndex, spawnArea, nEdgeDist);
-				campSpawner.AddConstraint(classEdgeConstraint);
+				Constraint edgeConstraint = new EdgeDistanceConstraint("BA_EDGE_" + m_CustomCampIndex, spawnArea, nEdgeDist);
+				campSpawner.AddConstraint(edgeConstraint);
 			}
 
 			if (nClassDist > 0)
 			{
-				Constraint classClassConstraint = new ClassDistanceConstraint("BA_CLASS_" + m_CustomCampIndex, objClass, nClassDist);
-				campSpawner.AddConstraint(classClassConstraint);
+				Constraint classConstraint = new ClassDistanceConstraint("BA_CLASS_" + m_CustomCampIndex, objClass, nClassDist);
+				campSpawner.AddConstraint(classConstraint);
 			}
 
 			campSpawner.PlaceInArea(playerID, spawnArea, 1);
