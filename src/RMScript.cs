@@ -331,7 +331,6 @@ public partial class RMScript : RandomMap
 		float locX = 0.0f;
 		float locZ = 0.0f;
 		string campPrefix = "UtilsCA_CAMPA_";
-		string deployFlag = "true";
 		string locString = null;
 		int triggerMove = -1;
 		int triggerSpawn = -1;
@@ -412,7 +411,7 @@ public partial class RMScript : RandomMap
 		// Every camp made here stops spawning once the quest variable ATTACK_COMPLETE is no longer
 		// 0.
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
-		TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, locString, 1, deployFlag);
+		TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, locString, 1, "true");
 
 		if (triggerMove > -1)
 		{
@@ -446,7 +445,6 @@ public partial class RMScript : RandomMap
 		float campX = 0.0f;
 		float campZ = 0.0f;
 		string campPrefix = "UtilsCA_CAMPL_";
-		string deployFlag = "true";
 		string locString = null;
 		int triggerLoop = -1;
 		int triggerMove = -1;
@@ -537,7 +535,7 @@ public partial class RMScript : RandomMap
 
 		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
-		TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, locString, 1, deployFlag);
+		TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, locString, 1, "true");
 
 		if (triggerMove > -1)
 		{
